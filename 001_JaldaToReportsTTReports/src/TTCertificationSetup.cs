@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using MigraDoc.DocumentObjectModel;
 using MigraDoc.DocumentObjectModel.Tables;
 using MigraDoc.Rendering;
-using MTReports;
 
 namespace JaldaTo.Reports.TTReports
 {
@@ -23,11 +22,11 @@ namespace JaldaTo.Reports.TTReports
         /// </summary>
         public TTCertificationSetup()
         {
-            // Defaults for a fresh verification setup: 25 runs with a tolerance of ±10% in Ncm, as
+            // Defaults for a fresh verification setup: 25 runs with a tolerance of ±10% in cNm, as
             // shown in the certificate's setup row.
             Count = 25;
             Tolerance = 10;
-            Unit = TorqueUnit.Ncm;
+            Unit = TorqueUnit.cNm;
             DeviationCalc = DeviationCalulation.TargetReference;
             Joint = string.Empty;
             // -1 means no NOK limit; the certificate then prints "(--)" after the NOK count

@@ -1,7 +1,6 @@
 using MigraDoc.DocumentObjectModel;
 using MigraDoc.DocumentObjectModel.Tables;
 using MigraDoc.Rendering;
-using MTReports;
 using System;
 using System.Runtime.InteropServices;
 
@@ -333,7 +332,7 @@ namespace JaldaTo.Reports.TTReports
             para.Format.Alignment = ParagraphAlignment.Left;
             // In the Service style no test info is printed, and the default text is cleared from
             // the data itself.
-            if (ACertStyle == CertificateStyle.Service)
+            if (ACertStyle == CertificateStyle.ServiceCenter)
             {
                 if (_data.TestInfo == ReportTexts.TestInfoDefault)
                 {

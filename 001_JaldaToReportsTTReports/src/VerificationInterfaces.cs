@@ -1,6 +1,5 @@
 using MigraDoc.DocumentObjectModel;
 using MigraDoc.Rendering;
-using MTReports;
 using System;
 using System.Runtime.InteropServices;
 

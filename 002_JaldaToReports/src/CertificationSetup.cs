@@ -44,6 +44,18 @@ namespace JaldaTo.Reports
 
         #region construction
 
+        public CertificationSetup()
+        {
+        }
+
+        public CertificationSetup(DeviationCalulation ADeviationCalc, float AScatterLimit, float ADeviationLimit, float ACmkLimit)
+        {
+            _deviationCalc = ADeviationCalc;
+            scatterLimit = AScatterLimit;
+            deviationLimit = ADeviationLimit;
+            cmkLimit = ACmkLimit;
+        }
+
         public float Target
         {
             get

@@ -419,7 +419,7 @@ namespace JaldaTo.Reports {
 
       try {
         using (var image = System.Drawing.Image.FromStream(st)) {
-          using (var xImage = PdfSharp.Drawing.XImage.FromGdiPlusImage(image)) {
+          using (var xImage = PdfSharp.Drawing.XImage.FromFile(this._ACLogoImagePath)) {
             var imageHeight = 55;
             var imgRatio = (double)xImage.PixelHeight / xImage.PixelWidth;
             var imageWidth = (int)Math.Round(imageHeight / imgRatio);
