@@ -15,7 +15,9 @@ using MigraDoc.DocumentObjectModel.Shapes.Charts;
 using MigraDoc.DocumentObjectModel.Tables;
 using MigraDoc.Rendering;
 using PdfSharp.Drawing;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
+using PdfSharp.Snippets.Font;
 using Border = MigraDoc.DocumentObjectModel.Border;
 using Color = MigraDoc.DocumentObjectModel.Color;
 using Colors = MigraDoc.DocumentObjectModel.Colors;
@@ -295,7 +297,7 @@ namespace JaldaTo.Reports {
         // Lets the first page carry its own header and footer. AddTableHeaderFooter is called once
         // for the first page and once for the primary pages, and only the primary footer shows the
         // page numbers.
-        _document.DefaultPageSetup.DifferentFirstPageHeaderFooter = true;
+        _document.LastSection.PageSetup.DifferentFirstPageHeaderFooter = true;
         AddTableHeaderFooter(true, certStyle);
         AddTableHeaderFooter(false, certStyle);
 
@@ -379,6 +381,9 @@ namespace JaldaTo.Reports {
           AddExtraInfo(pdfDoc, _data.Measurement1);
         }
 
+        if (GlobalFontSettings.FontResolver == null) {
+          GlobalFontSettings.FontResolver = new FailsafeFontResolver();
+        }
         var renderer = new DocumentRenderer(_document);
 
         errorMsg = "PrepareDocument()";
@@ -489,10 +494,10 @@ namespace JaldaTo.Reports {
       // The content width is the page width minus twice the left margin. For A4 with a 10 mm
       // margin, that gives 210 - 20 = 190 mm, a section width of 105 - 95 = 10 mm, and an indent
       // of 10 - 10 = 0.
-      var tableWidth  = this._document.DefaultPageSetup.PageWidth.Millimeter - this._document.DefaultPageSetup.LeftMargin.Millimeter * 2;
+      var tableWidth  = this._document.LastSection.PageSetup.PageWidth.Millimeter - this._document.LastSection.PageSetup.LeftMargin.Millimeter * 2;
       _ = (double)this._document.LastSection.PageSetup.LeftMargin;
-      var sectionWidth = this._document.DefaultPageSetup.PageWidth.Millimeter / 2 - tableWidth / 2;
-      var indentWidth = sectionWidth - this._document.DefaultPageSetup.LeftMargin.Millimeter;
+      var sectionWidth = this._document.LastSection.PageSetup.PageWidth.Millimeter / 2 - tableWidth / 2;
+      var indentWidth = sectionWidth - this._document.LastSection.PageSetup.LeftMargin.Millimeter;
       table.Format.Alignment = ParagraphAlignment.Center;
       table.Borders.Width = 0;
 
@@ -1410,7 +1415,7 @@ namespace JaldaTo.Reports {
       document.Info.Subject = "JaldaTo tool test certificate";
       document.Info.Author = "";
 
-      var pageSetup = document.DefaultPageSetup;
+      var pageSetup = document.DefaultPageSetup.Clone();
       pageSetup.LeftMargin = Unit.FromCentimeter(1);
       pageSetup.RightMargin = Unit.FromCentimeter(1);
       pageSetup.FooterDistance = Unit.FromCentimeter(1);
@@ -1421,6 +1426,7 @@ namespace JaldaTo.Reports {
       DefineStyles(document);
 
       DefineContentSection(document);
+      document.LastSection.PageSetup = pageSetup;
 
       return document;
     }

@@ -4,6 +4,8 @@ using MigraDoc.Rendering;
 using MigraDoc.DocumentObjectModel.Shapes;
 using PdfSharp.Pdf;
 using PdfSharp.Drawing;
+using PdfSharp.Fonts;
+using PdfSharp.Snippets.Font;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -99,7 +101,7 @@ namespace JaldaTo.Reports
                 stage = "AddTableHeaderFooter(transducer)";
                 // This must be set before the headers and footers are added, or the first-page
                 // header and footer are never used.
-                this._document.DefaultPageSetup.DifferentFirstPageHeaderFooter = true;
+                this._document.LastSection.PageSetup.DifferentFirstPageHeaderFooter = true;
                 AddTableHeaderFooter(true, ACertStyle);
                 AddTableHeaderFooter(false, ACertStyle);
 
@@ -129,6 +131,10 @@ namespace JaldaTo.Reports
 
                 stage = "AddDataOfTest(transducer)";
 
+                if (GlobalFontSettings.FontResolver == null)
+                {
+                    GlobalFontSettings.FontResolver = new FailsafeFontResolver();
+                }
                 // Renderer construction and preparation must follow all content additions, since
                 // the layout is computed from the finished document.
                 DocumentRenderer documentRenderer = new DocumentRenderer(this._document);
@@ -375,7 +381,7 @@ namespace JaldaTo.Reports
             document.Info.Subject = "JaldaTo transducer test certificate";
             document.Info.Author = "";
 
-            PageSetup page = document.DefaultPageSetup;
+            PageSetup page = document.DefaultPageSetup.Clone();
             page.LeftMargin = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(1);
             page.RightMargin = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(1);
             page.FooterDistance = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(1);
@@ -384,6 +390,7 @@ namespace JaldaTo.Reports
             page.PageWidth = MigraDoc.DocumentObjectModel.Unit.FromMillimeter(this._pageWidth.Millimeter);
             DefineStyles(document);
             DefineContentSection(document);
+            document.LastSection.PageSetup = page;
             return document;
         }
 
@@ -462,9 +469,9 @@ namespace JaldaTo.Reports
 
             // Example: a 215.9 mm page with a 10 mm margin gives a width of 195.9 mm. The indent
             // works out to minus the left margin, which shifts the table back to the page edge.
-            double tableWidth = _document.DefaultPageSetup.PageWidth.Millimeter -
-                                                _document.DefaultPageSetup.LeftMargin.Millimeter*2;
-            double tableDiff = (_document.DefaultPageSetup.PageWidth.Millimeter/2) - tableWidth/2- _document.DefaultPageSetup.LeftMargin.Millimeter;
+            double tableWidth = _document.LastSection.PageSetup.PageWidth.Millimeter -
+                                                _document.LastSection.PageSetup.LeftMargin.Millimeter*2;
+            double tableDiff = (_document.LastSection.PageSetup.PageWidth.Millimeter/2) - tableWidth/2- _document.LastSection.PageSetup.LeftMargin.Millimeter;
             table.Format.Alignment = ParagraphAlignment.Center;
             table.Borders.Width = 0;
             // The header columns split the width in the ratio 1:3:1, giving 39.18, 117.54 and
@@ -715,11 +722,12 @@ namespace JaldaTo.Reports
         protected string _reportName;
 
         /// <summary>
-        /// Until the printer check sets them, the page size fields are zero.
+        /// The page size starts at A4; the printer check replaces it with Letter when the default
+        /// printer has Letter paper.
         /// </summary>
-        protected XUnit _pageHeight;
+        protected XUnit _pageHeight = XUnit.FromMillimeter(297);
 
-        protected XUnit _pageWidth;
+        protected XUnit _pageWidth = XUnit.FromMillimeter(210);
 
         protected Document _document;
 
