@@ -13,6 +13,10 @@ namespace JaldaTo.Reports.Tests {
     public class CertificateTests : IDisposable {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "jaldato-tests-" + Guid.NewGuid().ToString("N"));
 
+        public CertificateTests() {
+            Directory.CreateDirectory(_folder);
+        }
+
         public void Dispose() {
             if (Directory.Exists(_folder)) {
                 Directory.Delete(_folder, true);
@@ -36,7 +40,6 @@ namespace JaldaTo.Reports.Tests {
         }
 
         private ToolCertificateCreator ToolCreator(CertificationData data, string name) {
-            Directory.CreateDirectory(_folder);
             return new ToolCertificateCreator(data, _folder, name);
         }
 
@@ -93,7 +96,6 @@ namespace JaldaTo.Reports.Tests {
         public void VerificationCertificatePassesOnlyOk(VerificationResultCode result, string line) {
             var data = Program.CreateVerificationData();
             data.VerificationMeasurement.VerificationResult = result;
-            Directory.CreateDirectory(_folder);
             new VerificationCertificateCreator(data, _folder, "verification.pdf").CreateCertificateVerification();
             var pages = Pages("verification.pdf");
             Assert.Single(pages);
@@ -105,7 +107,6 @@ namespace JaldaTo.Reports.Tests {
 
         [Fact]
         public void TransducerCertificateListsBothDirections() {
-            Directory.CreateDirectory(_folder);
             var certificate = new TransducerCertificate();
             certificate.SetData(Program.CreateTransducerData(), _folder, "transducer.pdf");
             certificate.CreateCertificate();
