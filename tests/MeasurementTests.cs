@@ -35,5 +35,10 @@ namespace JaldaTo.Reports.Tests {
             Assert.Equal("ETV", value);
             Assert.False(measurement.GetInfo(1, out _, out _));
         }
+
+        [Fact]
+        public void KilogramForceMetreIsLabelledKgfM() {
+            Assert.Equal("kgf.m", TorqueUnit.kgm.AsString());
+        }
     }
 }

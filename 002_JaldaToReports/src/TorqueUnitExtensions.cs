@@ -37,7 +37,7 @@ namespace JaldaTo.Reports
           case TorqueUnit.gcm:
             return "gf.cm";
           case TorqueUnit.kgm:
-            return "kgf.gm";
+            return "kgf.m";
           case TorqueUnit.ftlbf:
             return "ft.lbf";
           case TorqueUnit.ozf:
