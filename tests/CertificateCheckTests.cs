@@ -14,8 +14,8 @@ namespace JaldaTo.Reports.Tests {
             return data;
         }
 
-        private static string FailureOf(CertificationData data, string name = "check.pdf") {
-            var creator = new ToolCertificateCreator(data, Path.GetTempPath(), name);
+        private static string FailureOf(CertificationData data, string name = "check.pdf", string path = null) {
+            var creator = new ToolCertificateCreator(data, path ?? Path.GetTempPath(), name);
             return Assert.Throws<Exception>(() => creator.CreateCertificate()).Message;
         }
 
@@ -38,6 +38,11 @@ namespace JaldaTo.Reports.Tests {
         [Fact]
         public void EmptyReportNameStopsTheCertificate() {
             Assert.Equal("ReportName not set", FailureOf(FilledData(), string.Empty));
+        }
+
+        [Fact]
+        public void EmptyReportPathStopsTheCertificate() {
+            Assert.Equal("ReportPath not set", FailureOf(FilledData(), "check.pdf", string.Empty));
         }
     }
 }

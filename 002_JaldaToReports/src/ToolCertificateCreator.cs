@@ -202,16 +202,16 @@ namespace JaldaTo.Reports {
     }
 
     /// <summary>
-    /// A null value is ignored. Any other value gets a trailing directory separator, because
-    /// ReportFullPath joins path and name with plain concatenation. For example, "C:\out" plus
-    /// "a.pdf" gives "C:\out\a.pdf".
+    /// A null value is ignored. Any other non-empty value gets a trailing directory separator,
+    /// because ReportFullPath joins path and name with plain concatenation. For example, "C:\out"
+    /// plus "a.pdf" gives "C:\out\a.pdf".
     /// </summary>
     public string ReportPath {
       get { return _reportPath; }
       set {
         if (value != null) {
           _reportPath = value;
-          if (!_reportPath.EndsWith(Path.DirectorySeparatorChar.ToString())) {
+          if (_reportPath != string.Empty && !_reportPath.EndsWith(Path.DirectorySeparatorChar.ToString())) {
             _reportPath += Path.DirectorySeparatorChar;
           }
         }

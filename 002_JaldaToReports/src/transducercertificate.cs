@@ -27,15 +27,15 @@ namespace JaldaTo.Reports
         }
 
         /// <summary>
-        /// The report path gets a trailing backslash when it lacks one, so ReportFullPath can join
-        /// path and name by plain concatenation. A null report path throws here, before anything is
-        /// written.
+        /// A non-empty report path gets a trailing backslash when it lacks one, so ReportFullPath
+        /// can join path and name by plain concatenation. A null report path throws here, before
+        /// anything is written.
         /// </summary>
         public void SetData(ITransducerCertificationData AData, string AReportPath, string AReportName)
         {
             _data = AData;
             _reportPath = AReportPath;
-            if (!_reportPath.EndsWith(@"\"))
+            if (_reportPath != string.Empty && !_reportPath.EndsWith(@"\"))
             {
                 _reportPath += @"\";
             }
