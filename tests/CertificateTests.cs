@@ -119,5 +119,31 @@ namespace JaldaTo.Reports.Tests {
             Assert.Contains("100.4", page.Substring(cw, ccw - cw));
             Assert.Contains("99.7", page.Substring(ccw));
         }
+
+        [Fact]
+        public void ExtendedCertificateFlowsLongReadingsOntoFurtherPages() {
+            var data = Program.CreateToolData();
+            for (var i = 0; i < 400; i++) {
+                data.Measurement1.AddMeasurementResult(40f, 40f);
+            }
+            ToolCreator(data, "extended-long.pdf").CreateCertificateExtended();
+            var pages = Pages("extended-long.pdf");
+            Assert.True(pages.Length > 3);
+            Assert.Contains("Tool information", pages[pages.Length - 1]);
+        }
+
+        [Fact]
+        public void TransducerCertificateFlowsLongTablesOntoFurtherPages() {
+            var data = Program.CreateTransducerData();
+            for (var i = 0; i < 40; i++) {
+                data.TransducerVerificationList.Add(new TransducerVerificationItem { AppliedTorque = 500, TorqueReading = 512.3f, DirectionCW = MeasureDirection.CCW });
+            }
+            var certificate = new TransducerCertificate();
+            certificate.SetData(data, _folder, "transducer-long.pdf");
+            certificate.CreateCertificate();
+            var pages = Pages("transducer-long.pdf");
+            Assert.True(pages.Length > 1);
+            Assert.Contains("512.3", pages[pages.Length - 1]);
+        }
     }
 }

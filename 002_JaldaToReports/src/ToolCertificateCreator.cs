@@ -263,9 +263,9 @@ namespace JaldaTo.Reports {
 
     /// <summary>
     /// Builds the whole MigraDoc document, then renders it onto PDFsharp pages that were created by
-    /// hand. Each AddPageBreak in the document needs a matching AddReportPage, because only pages
-    /// that exist in pdfDoc are rendered. errorMsg is set to the name of the current step so that a
-    /// failure reports where it happened.
+    /// hand. Each AddPageBreak in the document gets a matching AddReportPage, and pages that the
+    /// content flows onto are added once the document is laid out. errorMsg is set to the name of
+    /// the current step so that a failure reports where it happened.
     /// </summary>
     protected void CreateReport(CertificateStyle certStyle) {
       var errorMsg = "";
@@ -388,6 +388,9 @@ namespace JaldaTo.Reports {
 
         errorMsg = "PrepareDocument()";
         renderer.PrepareDocument();
+        while (pdfDoc.PageCount < renderer.FormattedDocument.PageCount) {
+          _page = this.AddReportPage(pdfDoc);
+        }
 
         // MigraDoc page numbers are 1-based, while the pdfDoc page index is 0-based.
         for (int pageCount = 0; pageCount < pdfDoc.PageCount; pageCount++) {

@@ -91,8 +91,8 @@ namespace JaldaTo.Reports
                     _pageWidth = XUnit.FromInch(printerPageInfo.PaperSize.Width / 100.0);
                 }
                 PdfDocument pdfDocument = new PdfDocument();
-                // Only one PDF page is added here, and the render loop below walks the PDF's
-                // pages, not the document's, so content that flows past one page is not drawn.
+                // The first PDF page is added here; the pages that the content flows onto are
+                // added once the document is laid out.
                 this._page = this.AddReportPage(pdfDocument);
                 // The page size must be settled before this call, because CreateDocument copies
                 // _pageHeight and _pageWidth into the document's page setup.
@@ -141,6 +141,10 @@ namespace JaldaTo.Reports
 
                 stage = "PrepareDocument(transducer)";
                 documentRenderer.PrepareDocument();
+                while (pdfDocument.PageCount < documentRenderer.FormattedDocument.PageCount)
+                {
+                    this._page = this.AddReportPage(pdfDocument);
+                }
                 for (int pageNumber = 0; pageNumber < pdfDocument.PageCount; pageNumber++)
                 {
                     // A fresh XGraphics is made for each page; the field keeps only the last one.
