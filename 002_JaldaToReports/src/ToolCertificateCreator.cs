@@ -149,20 +149,21 @@ namespace JaldaTo.Reports {
       var docPath = this.ReportPath + this.ReportName;
       var settings = new PrinterSettings();
       var pp = new PageSettings();
-      var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\AcroRd32.exe");
-      var p = new Process {
+      using (var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\AcroRd32.exe"))
+      using (var p = new Process {
         StartInfo = {
             WindowStyle = ProcessWindowStyle.Minimized,
             FileName = @docPath,
             Verb = "printto",
             Arguments = "\"" + settings.PrinterName + "\"",
           }
-      };
-
-      p.Start();
-      // Waits at most 10 s for the printing application before stopping it.
-      p.WaitForExit(10000);
-      p.Kill();
+      }) {
+        // Waits at most 10 s for the printing application, and stops it only if it is still
+        // running then. When the shell hands the job to a running viewer, no process is started.
+        if (p.Start() && !p.WaitForExit(10000)) {
+          p.Kill();
+        }
+      }
     }
 
     public void ViewCertificate() {
