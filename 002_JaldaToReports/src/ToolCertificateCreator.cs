@@ -61,6 +61,7 @@ namespace JaldaTo.Reports {
     string _ToolOrTargetName = "Tool";
     private string _ACLogoImagePath = "";
     private string _reportPath = string.Empty;
+    private DateTime _reportTime;
 
     /// <summary>
     /// Writes the embedded logo to the temp folder before anything else, because the header code
@@ -299,6 +300,7 @@ namespace JaldaTo.Reports {
         // for the first page and once for the primary pages, and only the primary footer shows the
         // page numbers.
         _document.LastSection.PageSetup.DifferentFirstPageHeaderFooter = true;
+        _reportTime = DateTime.Now;
         AddTableHeaderFooter(true, certStyle);
         AddTableHeaderFooter(false, certStyle);
 
@@ -593,13 +595,13 @@ namespace JaldaTo.Reports {
 
       par = row1.Cells[0].AddParagraph();
       par.Format.Alignment = ParagraphAlignment.Left;
-      // Milliseconds since midnight, built from hours, minutes and milliseconds. For 13:45 with
-      // 250 ms, that gives 46 800 000 + 2 700 000 + 250 = 49 500 250, which formats as hex
-      // 02F3505A.
-      var timeAsNumber = DateTime.Now.Hour * 3600 * 1000 + DateTime.Now.Minute * 60 * 1000 + DateTime.Now.Millisecond;
+      // Milliseconds since midnight of the report's time, so every page shows the same code. For
+      // 13:45:30 with 250 ms, that gives 46 800 000 + 2 700 000 + 30 000 + 250 = 49 530 250, which
+      // formats as hex 02F3C58A.
+      var timeAsNumber = _reportTime.Hour * 3600 * 1000 + _reportTime.Minute * 60 * 1000 + _reportTime.Second * 1000 + _reportTime.Millisecond;
       // The year is printed as four hex digits and the day of the year as three decimal digits, so
       // day 45 becomes "045".
-      var certificateCode = string.Format("{0:X4}-{1:d3}-{2:X8}", DateTime.Now.Year, DateTime.Now.DayOfYear, timeAsNumber);
+      var certificateCode = string.Format("{0:X4}-{1:d3}-{2:X8}", _reportTime.Year, _reportTime.DayOfYear, timeAsNumber);
       par.AddFormattedText(string.Format("{0} {1}", ReportTexts.CertificateNo, certificateCode), "Normal");
 
       var cell1 = row.Cells[1];

@@ -102,6 +102,7 @@ namespace JaldaTo.Reports
                 // This must be set before the headers and footers are added, or the first-page
                 // header and footer are never used.
                 this._document.LastSection.PageSetup.DifferentFirstPageHeaderFooter = true;
+                this._reportTime = DateTime.Now;
                 AddTableHeaderFooter(true, ACertStyle);
                 AddTableHeaderFooter(false, ACertStyle);
 
@@ -583,11 +584,10 @@ namespace JaldaTo.Reports
 
             // The time of day in milliseconds stays below 86,400,000, which fits an int and eight
             // hex digits.
-            int mSecFromMidnight = DateTime.Now.Hour * 60 * 60 * 1000 + DateTime.Now.Minute * 60 * 1000 + DateTime.Now.Second * 1000 + DateTime.Now.Millisecond;
-            // For example, 2024 at noon on day 45 gives 07E8-045-02932E00. Each header set calls
-            // this separately, so the first-page and the other-page certificate numbers can differ
-            // by a few milliseconds.
-            string CertNo = string.Format("{0:X4}-{1:d3}-{2:X8}", DateTime.Now.Year, DateTime.Now.DayOfYear, mSecFromMidnight);
+            int mSecFromMidnight = _reportTime.Hour * 60 * 60 * 1000 + _reportTime.Minute * 60 * 1000 + _reportTime.Second * 1000 + _reportTime.Millisecond;
+            // For example, 2024 at noon on day 45 gives 07E8-045-02932E00. Both header sets read
+            // the report's time, so every page shows the same certificate number.
+            string CertNo = string.Format("{0:X4}-{1:d3}-{2:X8}", _reportTime.Year, _reportTime.DayOfYear, mSecFromMidnight);
             paragraph.AddFormattedText(string.Format("{0} {1}", ReportTexts.CertificateNo, CertNo), "Normal");
                         
             cell = row.Cells[1];
@@ -738,6 +738,8 @@ namespace JaldaTo.Reports
         protected PdfPage _page;
 
         protected XGraphics _gfx;
+
+        protected DateTime _reportTime;
 
         protected enum TransCertificateStyle
         {
