@@ -1259,7 +1259,8 @@ namespace JaldaTo.Reports {
       // The Tool column of the calibration row is left empty.
       c = r2_1.Cells[1];
       c = r2_1.Cells[2];
-      if (_data.Controller.Calibrated == DateTime.MinValue) {
+      if (_data.Controller.Calibrated == DateTime.MinValue ||
+          _data.Controller.Calibrated == DateTime.ParseExact("1899-12-30", "yyyy-MM-dd", CultureInfo.InvariantCulture)) {
         c.AddParagraph("");
       } else {
         c.AddParagraph(_data.Controller.Calibrated.ToShortDateString());
