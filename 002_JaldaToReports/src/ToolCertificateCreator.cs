@@ -52,13 +52,13 @@ namespace JaldaTo.Reports {
     protected Document _document;
     protected CertificationData _data;
     string _reportName;
-    protected string _DocumentNo = @"9834 5258 11";
+    protected string _DocumentNo = ReportTexts.DocumentV2No;
     private readonly CultureInfo _culture;
     private PdfPage _page;
     protected XUnit _pageHeight = XUnit.FromMillimeter(297); // A4 Height
     protected XUnit _pageWidth = XUnit.FromMillimeter(210);  // A4 Width
     private XGraphics _gfx;
-    string _ToolOrTargetName = "Tool";
+    string _ToolOrTargetName = ReportTexts.Tool;
     private string _ACLogoImagePath = "";
     private string _reportPath = string.Empty;
     private DateTime _reportTime;
@@ -467,13 +467,13 @@ namespace JaldaTo.Reports {
     }
 
     private void AddDataOfTest() {
+      this._document.LastSection.AddParagraph();
+
+      this._document.LastSection.AddParagraph();
+      this._document.LastSection.AddParagraph();
+      this._document.LastSection.AddParagraph();
+
       var ts = this._document.LastSection.AddParagraph();
-
-      ts = this._document.LastSection.AddParagraph();
-      ts = this._document.LastSection.AddParagraph();
-      ts = this._document.LastSection.AddParagraph();
-
-      ts = this._document.LastSection.AddParagraph();
       ts.Format.Alignment = ParagraphAlignment.Left;
 
       // 1899-12-30 is the OLE Automation zero date. It is treated the same as DateTime.MinValue,
@@ -490,7 +490,7 @@ namespace JaldaTo.Reports {
     /// Builds either the first-page or the primary header and footer. Both use the same layout.
     /// </summary>
     private void AddTableHeaderFooter(bool AFirstPage, CertificateStyle ACertStyle) {
-      var table = (Table)null;
+      Table table;
       if (AFirstPage) {
         table = this._document.LastSection.Headers.FirstPage.AddTable();
       } else {
@@ -501,7 +501,6 @@ namespace JaldaTo.Reports {
       // margin, that gives 210 - 20 = 190 mm, a section width of 105 - 95 = 10 mm, and an indent
       // of 10 - 10 = 0.
       var tableWidth  = this._document.LastSection.PageSetup.PageWidth.Millimeter - this._document.LastSection.PageSetup.LeftMargin.Millimeter * 2;
-      _ = (double)this._document.LastSection.PageSetup.LeftMargin;
       var sectionWidth = this._document.LastSection.PageSetup.PageWidth.Millimeter / 2 - tableWidth / 2;
       var indentWidth = sectionWidth - this._document.LastSection.PageSetup.LeftMargin.Millimeter;
       table.Format.Alignment = ParagraphAlignment.Center;
@@ -568,7 +567,7 @@ namespace JaldaTo.Reports {
         Color = Colors.DarkGray,
       };
 
-      var tablenew = (Table)null;
+      Table tablenew;
       if (AFirstPage) {
         tablenew = this._document.LastSection.Footers.FirstPage.AddTable();
       } else {
@@ -925,7 +924,7 @@ namespace JaldaTo.Reports {
       var cell0offset = AMeasurement.Setup.DeviationCalc == DeviationCalulation.ToolReference ? 1 : -1;
       var columnWidth = AMeasurement.Setup.DeviationCalc == DeviationCalulation.ToolReference ? 3 : 2;
       for (var mIndex = 0; mIndex < ((Measurement)AMeasurement).TorqueMeasurements.Count; mIndex++) {
-        var columnIndex = (int)Math.Floor((double)mIndex / rows) * columnWidth;
+        var columnIndex = mIndex / rows * columnWidth;
         var rowIndex = mIndex % rows + 1;
 
         table.Rows[rowIndex].Cells[columnIndex].AddParagraph(((Measurement)AMeasurement).TorqueMeasurements[mIndex].Number.ToString());
@@ -1170,9 +1169,9 @@ namespace JaldaTo.Reports {
     /// so all four must be non-null.
     /// </summary>
     private void AddReferenceInfo() {
-      var test1 = this._document.LastSection.AddParagraph();
-      test1.Format.Alignment = ParagraphAlignment.Left;
-      test1.Format.Borders.Bottom = new Border {
+      var topRule = this._document.LastSection.AddParagraph();
+      topRule.Format.Alignment = ParagraphAlignment.Left;
+      topRule.Format.Borders.Bottom = new Border {
         Width = "1pt",
         Color = Colors.DarkGray,
       };
@@ -1226,53 +1225,53 @@ namespace JaldaTo.Reports {
       c = r3.Cells[4];
       c.AddParagraph(_data.Transducer.Serial);
 
-      var r1_1 = table.AddRow();
-      c = r1_1.Cells[0];
+      var r4 = table.AddRow();
+      c = r4.Cells[0];
       c.AddParagraph(ReportTexts.Version);
-      c = r1_1.Cells[1];
+      c = r4.Cells[1];
       c.AddParagraph(_data.Tool.Version);
-      c = r1_1.Cells[2];
+      c = r4.Cells[2];
       c.AddParagraph(_data.Controller.Version);
-      c = r1_1.Cells[3];
+      c = r4.Cells[3];
       c.AddParagraph(_data.ReferenceDevice.Version);
-      c = r1_1.Cells[4];
+      c = r4.Cells[4];
       c.AddParagraph(_data.Transducer.Version);
 
       // The device ID row appears only when a customer ID is set.
       if (!string.IsNullOrEmpty(_data.DUTCustomerId)) {
-        var rDuTCustomerTTools = table.AddRow();
-        c = rDuTCustomerTTools.Cells[0];
+        var r5 = table.AddRow();
+        c = r5.Cells[0];
         c.AddParagraph(ReportTexts.DeviceID);
-        c = rDuTCustomerTTools.Cells[1];
+        c = r5.Cells[1];
         c.AddParagraph(_data.DUTCustomerId);
-        c = rDuTCustomerTTools.Cells[2];
+        c = r5.Cells[2];
         c.AddParagraph();
-        c = rDuTCustomerTTools.Cells[3];
+        c = r5.Cells[3];
         c.AddParagraph();
-        c = rDuTCustomerTTools.Cells[4];
+        c = r5.Cells[4];
         c.AddParagraph();
       }
 
-      var r2_1 = table.AddRow();
-      c = r2_1.Cells[0];
+      var r6 = table.AddRow();
+      c = r6.Cells[0];
       c.AddParagraph(ReportTexts.Calibrated);
       // The Tool column of the calibration row is left empty.
-      c = r2_1.Cells[1];
-      c = r2_1.Cells[2];
+      c = r6.Cells[1];
+      c = r6.Cells[2];
       if (_data.Controller.Calibrated == DateTime.MinValue ||
           _data.Controller.Calibrated == DateTime.ParseExact("1899-12-30", "yyyy-MM-dd", CultureInfo.InvariantCulture)) {
         c.AddParagraph("");
       } else {
         c.AddParagraph(_data.Controller.Calibrated.ToShortDateString());
       }
-      c = r2_1.Cells[3];
+      c = r6.Cells[3];
       if (_data.ReferenceDevice.Calibrated == DateTime.MinValue ||
           _data.ReferenceDevice.Calibrated == DateTime.ParseExact("1899-12-30", "yyyy-MM-dd", CultureInfo.InvariantCulture)) {
         c.AddParagraph("");
       } else {
         c.AddParagraph(_data.ReferenceDevice.Calibrated.ToShortDateString());
       }
-      c = r2_1.Cells[4];
+      c = r6.Cells[4];
       var dt = DateTime.ParseExact("1899-12-30", "yyyy-MM-dd", CultureInfo.InvariantCulture);
       if (_data.Transducer.Calibrated == DateTime.MinValue ||
           _data.Transducer.Calibrated == dt) {
@@ -1281,10 +1280,10 @@ namespace JaldaTo.Reports {
         c.AddParagraph(_data.Transducer.Calibrated.ToShortDateString());
       }
 
-      var test2 = this._document.LastSection.AddParagraph();
-      test2.Format.Alignment = ParagraphAlignment.Center;
+      var bottomRule = this._document.LastSection.AddParagraph();
+      bottomRule.Format.Alignment = ParagraphAlignment.Center;
 
-      test2.Format.Borders.Bottom = new Border {
+      bottomRule.Format.Borders.Bottom = new Border {
         Width = "1pt",
         Color = Colors.DarkGray,
       };
@@ -1300,10 +1299,10 @@ namespace JaldaTo.Reports {
       try
       {
 
-        var test1 = this._document.LastSection.AddParagraph();
-        test1.Format.Alignment = ParagraphAlignment.Left;
+        var topRule = this._document.LastSection.AddParagraph();
+        topRule.Format.Alignment = ParagraphAlignment.Left;
 
-        test1.Format.Borders.Bottom = new Border {
+        topRule.Format.Borders.Bottom = new Border {
           Width = "1pt",
           Color = Colors.DarkGray,
         };
@@ -1396,10 +1395,10 @@ namespace JaldaTo.Reports {
         }
 
         errMsg = "All _data passed";
-        var test2 = this._document.LastSection.AddParagraph();
-        test2.Format.Alignment = ParagraphAlignment.Center;
+        var bottomRule = this._document.LastSection.AddParagraph();
+        bottomRule.Format.Alignment = ParagraphAlignment.Center;
 
-        test2.Format.Borders.Bottom = new Border {
+        bottomRule.Format.Borders.Bottom = new Border {
           Width = "1pt",
           Color = Colors.DarkGray,
         };
