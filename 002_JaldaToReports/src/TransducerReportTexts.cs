@@ -10,32 +10,27 @@ using PdfSharp.Pdf;
 namespace JaldaTo.Reports
 {
 	/// <summary>
-	/// Static captions and column headings for transducer reports; the "new" members hide
-	/// same-named members of ReportTexts.
+	/// Static captions and column headings for transducer reports, beside those of ReportTexts.
 	/// </summary>
 	public class TransducerReportTexts : ReportTexts
 	{
 
-    /// <summary>
-    /// Because these are static and hidden with "new", callers get this text only when they name
-    /// TransducerReportTexts, not through ReportTexts.
-    /// </summary>
-    static new public string TransCaption
+    static public string TransCaption
     {
         get { return "TRANSDUCER TEST REPORT"; }
     }
 		
-    static new public string TransCaptionProd
+    static public string TransCaptionProd
     { 
         get { return "TRANSDUCER TEST CERTIFICATE"; }
     }
 
-		static new public string TransCaptionTELLENOR
+		static public string TransCaptionTELLENOR
 		{
 			get { return "CALIBRATION REPORT"; }
 		}
 
-		static new public string FooterTexTELLENOR
+		static public string FooterTexTELLENOR
 		{
 			get { return "Atlas Brabetra TELLENOR"; }
 		}

@@ -115,8 +115,6 @@ namespace JaldaTo.Reports
                 stage = "AddTestInfotransducer()";
                 this.AddTestInfo(ACertStyle);
 
-                stage = "AddChart1(_data.Measurement1)";
-
                 stage = "AddWatermark(transducer)";
                 this.AddWatermark();
 
@@ -332,10 +330,10 @@ namespace JaldaTo.Reports
             Table table = this._document.LastSection.AddTable();
             table.Borders.Width = 0;
 
-            table.AddColumn(Unit.FromCentimeter(2.0)).Format.Alignment = ParagraphAlignment.Left; ;
-            table.AddColumn(Unit.FromCentimeter(4.0)).Format.Alignment = ParagraphAlignment.Left; ;
-            table.AddColumn(Unit.FromCentimeter(5.0)).Format.Alignment = ParagraphAlignment.Left; ;
-            table.AddColumn(Unit.FromCentimeter(4.0)).Format.Alignment = ParagraphAlignment.Left; ;
+            table.AddColumn(Unit.FromCentimeter(2.0)).Format.Alignment = ParagraphAlignment.Left;
+            table.AddColumn(Unit.FromCentimeter(4.0)).Format.Alignment = ParagraphAlignment.Left;
+            table.AddColumn(Unit.FromCentimeter(5.0)).Format.Alignment = ParagraphAlignment.Left;
+            table.AddColumn(Unit.FromCentimeter(4.0)).Format.Alignment = ParagraphAlignment.Left;
 
             //Add header row
             Row r = table.AddRow();
@@ -404,7 +402,7 @@ namespace JaldaTo.Reports
         {
         }
 
-        #region DefaultLoadImageToPath
+        #region LoadImageToPath
 
         /// <summary>
         /// Writes the embedded logo to a fixed file in the temp folder so MigraDoc can load it by
@@ -499,7 +497,7 @@ namespace JaldaTo.Reports
             image.LockAspectRatio = true;
             // The logo height is 1.6 times the 10 mm row, so 16 mm; it overflows into the merged
             // second row.
-            image.Height = (double)row.Height * 1.60;
+            image.Height = row.Height.Point * 1.60;
 
             paragraph = row.Cells[1].AddParagraph();
             paragraph.Format.Alignment = ParagraphAlignment.Center;
